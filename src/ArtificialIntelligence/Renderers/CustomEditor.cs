@@ -1,0 +1,9 @@
+using Xamarin.Forms;
+
+namespace artificialintelligence.Renderers
+{
+    public class CustomEditor : Editor
+    {
+
+    }
+}
