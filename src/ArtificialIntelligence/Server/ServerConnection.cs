@@ -10,6 +10,7 @@ namespace artificialintelligence.Server
     public class ServerConnection
     {
         private HttpClient HttpClient;
+        public static string BaseAddress = "https://backend.example";
 
         public async Task<string> getDataFromServer(string _url, string _requestcontent = null)
         {
@@ -20,7 +21,7 @@ namespace artificialintelligence.Server
                 try
                 {
                     HttpClient = new HttpClient();
-                    HttpClient.BaseAddress = new Uri("https://backend.example");
+                    HttpClient.BaseAddress = new Uri(BaseAddress);
 
                     HttpResponseMessage result = null;
 
