@@ -1,0 +1,58 @@
+// Stand-in for the phone's speaker (the platform's IAudioPlayer): reads the length of the WAV that the backend
+// sent, plays and pauses by the clock, and when the end is reached runs App.AudioPlayerCompletionCommand,
+// as the phone's player does.
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using artificialintelligence;
+using artificialintelligence.Services;
+
+namespace Host
+{
+    public class Speaker : IAudioPlayer
+    {
+        readonly Stopwatch clock = new Stopwatch();
+        Timer end;
+        int length;
+
+        public int Initialize(string path)
+        {
+            ReleasePlayer();
+            using (var reader = new BinaryReader(File.OpenRead(path)))
+            {
+                reader.BaseStream.Seek(28, SeekOrigin.Begin);
+                int bytesPerSecond = reader.ReadInt32();
+                length = (int)((reader.BaseStream.Length - 44) * 1000L / bytesPerSecond);
+            }
+            return length;
+        }
+
+        public void StartPlaying()
+        {
+            clock.Start();
+            end = new Timer(_ => Completed(), null, Math.Max(0, length - GetPlayerPosition()), Timeout.Infinite);
+        }
+
+        public void StopPlaying()
+        {
+            clock.Stop();
+            end?.Dispose();
+        }
+
+        public int GetPlayerPosition() => (int)Math.Min(clock.ElapsedMilliseconds, length);
+
+        public void ReleasePlayer()
+        {
+            StopPlaying();
+            clock.Reset();
+        }
+
+        void Completed()
+        {
+            StopPlaying();
+            clock.Reset();
+            App.AudioPlayerCompletionCommand?.Execute(null);
+        }
+    }
+}
