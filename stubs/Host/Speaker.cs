@@ -1,6 +1,6 @@
 // Stand-in for the phone's speaker (the platform's IAudioPlayer): reads the length of the WAV that the backend
-// sent, plays and pauses by the clock, and when the end is reached runs App.AudioPlayerCompletionCommand,
-// as the phone's player does.
+// sent, plays and pauses by the clock, and when the end is reached stays there and runs
+// App.AudioPlayerCompletionCommand, as the phone's player does; played again, it starts from the beginning.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -15,6 +15,7 @@ namespace Host
         readonly Stopwatch clock = new Stopwatch();
         Timer end;
         int length;
+        bool ended;
 
         public int Initialize(string path)
         {
@@ -30,6 +31,9 @@ namespace Host
 
         public void StartPlaying()
         {
+            if (ended)
+                clock.Reset();
+            ended = false;
             clock.Start();
             end = new Timer(_ => Completed(), null, Math.Max(0, length - GetPlayerPosition()), Timeout.Infinite);
         }
@@ -46,12 +50,13 @@ namespace Host
         {
             StopPlaying();
             clock.Reset();
+            ended = false;
         }
 
         void Completed()
         {
             StopPlaying();
-            clock.Reset();
+            ended = true;
             App.AudioPlayerCompletionCommand?.Execute(null);
         }
     }

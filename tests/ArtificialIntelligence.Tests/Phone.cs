@@ -34,6 +34,9 @@ namespace ArtificialIntelligence.Tests
         {
             Environment.SetEnvironmentVariable("TEXTAI_BACKEND_URL", backend.Value);
             Console.SetOut(TextWriter.Synchronized(screen));
+            var storage = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "TextAI", "securestorage");
+            if (File.Exists(storage))
+                File.Delete(storage);
             App = Host.MainActivity.Start();
         }
 

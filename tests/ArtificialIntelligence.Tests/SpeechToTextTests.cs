@@ -1,0 +1,51 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading.Tasks;
+using artificialintelligence.Renderers;
+using artificialintelligence.Views;
+using Xamarin.Forms;
+using Xunit;
+
+namespace ArtificialIntelligence.Tests
+{
+    public class SpeechToTextTests : Phone
+    {
+        [Fact]
+        public async Task HeldMicAsksPermissionFirstThenShowsTheEnglishWordsHeard()
+        {
+            var wav = Path.Combine(Path.GetTempPath(), "textai-speech.wav");
+            Process.Start("espeak-ng", new[] { "-v", "en-us", "-s", "120", "-w", wav, "hello world this is a test" }).WaitForExit();
+            Environment.SetEnvironmentVariable("TEXTAI_MIC_WAV", wav);
+            var page = await Open<SpeechToText>();
+            Assert.Equal("en-US", page.LangCode);
+            var mic = Find<Button>(page, _ => true);
+
+            mic.SendPressed();
+            mic.SendReleased();
+            await Until(() => Screen.Contains("[permission] Microphone: allowed"));
+            Assert.False(page.IsRecording);
+            Assert.True(string.IsNullOrEmpty(page.TranslatedText));
+
+            mic.SendPressed();
+            await Until(() => page.IsRecording);
+            Assert.Equal("Talk Now", page.MicText);
+            mic.SendReleased();
+            await Until(() => !string.IsNullOrEmpty(page.TranslatedText) && page.MicEnabled);
+            Assert.Equal(page.TranslatedText, page.FindByName<CustomEditor>("TranslatedEditor").Text);
+        }
+
+        [Fact]
+        public async Task ChosenSpeechLanguageIsRemembered()
+        {
+            var page = await Open<SpeechToText>();
+            await Tap(page, nameof(SpeechToText.SelectLangCommand));
+            Choose(page, "French (France)");
+            Assert.False(page.FindByName<ContentView>("langpickerview").IsVisible);
+
+            var again = await Open<SpeechToText>();
+            Assert.Equal("fr-FR", again.LangCode);
+            Assert.Equal("French (France)", again.Language);
+        }
+    }
+}
