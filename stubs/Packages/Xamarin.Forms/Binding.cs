@@ -14,6 +14,7 @@ namespace Xamarin.Forms
         public object Source;
         BindableObject target;
         PropertyInfo property;
+        string[] parts;
         bool updating;
         readonly List<INotifyPropertyChanged> listened = new List<INotifyPropertyChanged>();
 
@@ -21,6 +22,7 @@ namespace Xamarin.Forms
         {
             this.target = target;
             this.property = property;
+            parts = Path.Length == 0 || Path == "." ? new string[0] : Path.Split('.');
             if (target.BindsBothWays(property.Name))
                 target.PropertyChanged += (s, e) =>
                 {
@@ -30,8 +32,6 @@ namespace Xamarin.Forms
             Apply();
         }
 
-        string[] Parts => Path.Length == 0 || Path == "." ? new string[0] : Path.Split('.');
-
         public void Apply()
         {
             lock (listened)
@@ -40,7 +40,9 @@ namespace Xamarin.Forms
                     source.PropertyChanged -= SourceChanged;
                 listened.Clear();
                 var value = Source ?? target.BindingContext;
-                foreach (var part in Parts)
+                if (value == null)
+                    return;
+                foreach (var part in parts)
                 {
                     if (value == null)
                         return;
@@ -51,8 +53,6 @@ namespace Xamarin.Forms
                     }
                     value = value.GetType().GetProperty(part)?.GetValue(value);
                 }
-                if (value == null && Source == null && target.BindingContext == null)
-                    return;
                 updating = true;
                 try { property.SetValue(target, To(value, property.PropertyType)); }
                 finally { updating = false; }
@@ -61,13 +61,12 @@ namespace Xamarin.Forms
 
         void SourceChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (string.IsNullOrEmpty(e.PropertyName) || Array.IndexOf(Parts, e.PropertyName) >= 0)
+            if (string.IsNullOrEmpty(e.PropertyName) || Array.IndexOf(parts, e.PropertyName) >= 0)
                 Apply();
         }
 
         void WriteBack()
         {
-            var parts = Parts;
             var owner = Source ?? target.BindingContext;
             for (int i = 0; i < parts.Length - 1 && owner != null; i++)
                 owner = owner.GetType().GetProperty(parts[i])?.GetValue(owner);

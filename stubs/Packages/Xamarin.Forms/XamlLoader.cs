@@ -137,7 +137,8 @@ namespace Xamarin.Forms.Xaml
         // {StaticResource key}, {x:Reference name}, {Binding path, Source=..., Path=...}
         object ProvideValue(string text, XElement element)
         {
-            text = text.Trim().Substring(1, text.Trim().Length - 2).Trim();
+            text = text.Trim();
+            text = text.Substring(1, text.Length - 2).Trim();
             int space = text.IndexOf(' ');
             var kind = space < 0 ? text : text.Substring(0, space);
             var rest = space < 0 ? "" : text.Substring(space + 1).Trim();
