@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using artificialintelligence;
 using MvvmHelpers.Interfaces;
 using Syncfusion.XForms.Buttons;
 using Syncfusion.XForms.EffectsView;
@@ -28,7 +27,6 @@ namespace ArtificialIntelligence.Tests
 
         readonly StringWriter screen = new StringWriter();
         readonly TextWriter console = Console.Out;
-        protected readonly App App;
 
         protected Phone()
         {
@@ -37,7 +35,7 @@ namespace ArtificialIntelligence.Tests
             var storage = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "TextAI", "securestorage");
             if (File.Exists(storage))
                 File.Delete(storage);
-            App = Host.MainActivity.Start();
+            Host.MainActivity.Start();
         }
 
         public void Dispose() => Console.SetOut(console);

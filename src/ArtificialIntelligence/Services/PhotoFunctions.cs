@@ -7,42 +7,35 @@ namespace artificialintelligence.Services
 {
     public class PhotoFunctions
     {
-        public async Task<byte[]> TakePhoto()
+        public Task<byte[]> TakePhoto()
+        {
+            return ReadPhoto(MediaPicker.CapturePhotoAsync, "Camera");
+        }
+
+        public Task<byte[]> PickPhoto()
+        {
+            return ReadPhoto(MediaPicker.PickPhotoAsync, "Gallery");
+        }
+
+        // The photo's bytes; null when nothing was taken.
+        async Task<byte[]> ReadPhoto(Func<Task<FileResult>> takePhoto, string device)
         {
             try
             {
-                return await ReadPhoto(await MediaPicker.CapturePhotoAsync());
+                var photo = await takePhoto();
+                if (photo == null)
+                    return null;
+                using (var stream = await photo.OpenReadAsync())
+                using (var memory = new MemoryStream())
+                {
+                    await stream.CopyToAsync(memory);
+                    return memory.ToArray();
+                }
             }
             catch (Exception ex)
             {
-                Console.WriteLine("Camera exception - " + ex.Message);
+                Console.WriteLine(device + " exception - " + ex.Message);
                 return null;
-            }
-        }
-
-        public async Task<byte[]> PickPhoto()
-        {
-            try
-            {
-                return await ReadPhoto(await MediaPicker.PickPhotoAsync());
-            }
-            catch (Exception ex)
-            {
-                Console.WriteLine("Gallery exception - " + ex.Message);
-                return null;
-            }
-        }
-
-        // Null when nothing was taken.
-        async Task<byte[]> ReadPhoto(FileResult photo)
-        {
-            if (photo == null)
-                return null;
-            using (var stream = await photo.OpenReadAsync())
-            using (var memory = new MemoryStream())
-            {
-                await stream.CopyToAsync(memory);
-                return memory.ToArray();
             }
         }
     }

@@ -9,62 +9,47 @@ namespace artificialintelligence.Services
     {
         public const string MonthlySubscriptionId = "monthly_subscription";
 
-        public async Task<bool> IsAlreadySubscribed()
+        public Task<bool> IsAlreadySubscribed()
         {
-            var billing = CrossInAppBilling.Current;
-            try
+            return WithBilling(false, async billing =>
             {
-                if (!await billing.ConnectAsync())
-                    return false;
                 var purchases = await billing.GetPurchasesAsync(ItemType.Subscription);
                 return purchases?.Any(p => p.ProductId == MonthlySubscriptionId && p.State == PurchaseState.Purchased) == true;
-            }
-            catch (Exception ex)
-            {
-                Console.WriteLine("Billing exception - " + ex.Message);
-                return false;
-            }
-            finally
-            {
-                await billing.DisconnectAsync();
-            }
+            });
         }
 
-        public async Task<bool> Purchase()
+        public Task<bool> Purchase()
         {
-            var billing = CrossInAppBilling.Current;
-            try
+            return WithBilling(false, async billing =>
             {
-                if (!await billing.ConnectAsync())
-                    return false;
                 var purchase = await billing.PurchaseAsync(MonthlySubscriptionId, ItemType.Subscription);
                 return purchase != null && purchase.State == PurchaseState.Purchased;
-            }
-            catch (Exception ex)
-            {
-                Console.WriteLine("Billing exception - " + ex.Message);
-                return false;
-            }
-            finally
-            {
-                await billing.DisconnectAsync();
-            }
+            });
         }
 
-        public async Task<string> GetSubscriptionDetails()
+        public Task<string> GetSubscriptionDetails()
+        {
+            return WithBilling(string.Empty, async billing =>
+            {
+                var product = (await billing.GetProductInfoAsync(ItemType.Subscription, MonthlySubscriptionId)).FirstOrDefault();
+                return product == null ? string.Empty : product.Name + " - " + product.LocalizedPrice + "\n" + product.Description;
+            });
+        }
+
+        // Connects to the store, does the work and disconnects; when the store can't be reached or fails, the answer is failed.
+        async Task<T> WithBilling<T>(T failed, Func<IInAppBilling, Task<T>> work)
         {
             var billing = CrossInAppBilling.Current;
             try
             {
                 if (!await billing.ConnectAsync())
-                    return string.Empty;
-                var product = (await billing.GetProductInfoAsync(ItemType.Subscription, MonthlySubscriptionId)).FirstOrDefault();
-                return product == null ? string.Empty : product.Name + " - " + product.LocalizedPrice + "\n" + product.Description;
+                    return failed;
+                return await work(billing);
             }
             catch (Exception ex)
             {
                 Console.WriteLine("Billing exception - " + ex.Message);
-                return string.Empty;
+                return failed;
             }
             finally
             {
