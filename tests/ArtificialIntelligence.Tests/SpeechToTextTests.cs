@@ -21,8 +21,8 @@ namespace ArtificialIntelligence.Tests
             Assert.Equal("en-US", page.LangCode);
             var mic = Find<Button>(page, _ => true);
 
+            // The permission dialog takes the touch, so this press ends without a release.
             mic.SendPressed();
-            mic.SendReleased();
             await Until(() => Screen.Contains("[permission] Microphone: allowed"));
             Assert.False(page.IsRecording);
             Assert.True(string.IsNullOrEmpty(page.TranslatedText));

@@ -101,8 +101,8 @@ namespace Xamarin.Essentials
         // The user taps Allow.
         public static Task<PermissionStatus> RequestAsync<T>() where T : BasePermission, new()
         {
-            Console.WriteLine("[permission] " + typeof(T).Name + ": allowed");
             granted.Add(typeof(T));
+            Console.WriteLine("[permission] " + typeof(T).Name + ": allowed");
             return Task.FromResult(PermissionStatus.Granted);
         }
     }
