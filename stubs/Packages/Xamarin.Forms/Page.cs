@@ -101,8 +101,11 @@ namespace Xamarin.Forms
 
         public static void Register<T, TImpl>() where T : class where TImpl : class, T
         {
-            implementations[typeof(T)] = typeof(TImpl);
-            instances.Remove(typeof(T));
+            lock (instances)
+            {
+                implementations[typeof(T)] = typeof(TImpl);
+                instances.Remove(typeof(T));
+            }
         }
 
         public static T Get<T>() where T : class
