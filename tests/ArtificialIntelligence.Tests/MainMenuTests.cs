@@ -64,17 +64,13 @@ namespace ArtificialIntelligence.Tests
             CrossInAppBilling.TestPurchases.Add(new InAppBillingPurchase { ProductId = "monthly_subscription", State = PurchaseState.Purchased });
             try
             {
-                await Tap(Menu, nameof(MainPage.OCRCommand));
-                Assert.IsType<OCRPage>(CurrentPage);
-                await Shell.Current.Navigation.PopAsync();
-                await Tap(Menu, nameof(MainPage.SpeechToTextCommand));
-                Assert.IsType<SpeechToText>(CurrentPage);
-                await Shell.Current.Navigation.PopAsync();
-                await Tap(Menu, nameof(MainPage.TextToSpeechCommand));
-                Assert.IsType<TextToSpeech>(CurrentPage);
-                await Shell.Current.Navigation.PopAsync();
-                await Tap(Menu, nameof(MainPage.TranslationCommand));
-                Assert.IsType<TranslationPage>(CurrentPage);
+                foreach (var (feature, page) in new[] { (nameof(MainPage.OCRCommand), typeof(OCRPage)), (nameof(MainPage.SpeechToTextCommand), typeof(SpeechToText)),
+                    (nameof(MainPage.TextToSpeechCommand), typeof(TextToSpeech)), (nameof(MainPage.TranslationCommand), typeof(TranslationPage)) })
+                {
+                    await Tap(Menu, feature);
+                    Assert.IsType(page, CurrentPage);
+                    await Shell.Current.Navigation.PopAsync();
+                }
                 foreach (var page in new[] { "OCR", "SpeechToText", "TextToSpeech", "Translation" })
                     Assert.Contains("[analytics] " + page, Screen);
             }
