@@ -20,6 +20,8 @@ namespace ArtificialIntelligence.Tests
             var page = await Open<SpeechToText>();
             Assert.Equal("en-US", page.LangCode);
             var mic = Find<Button>(page, _ => true);
+            await Tap(page, nameof(SpeechToText.ShareCommand));
+            Assert.DoesNotContain("[share]", Screen);
 
             // The permission dialog takes the touch, so this press ends without a release.
             mic.SendPressed();

@@ -35,12 +35,14 @@ namespace ArtificialIntelligence.Tests
         }
 
         [Fact]
-        public async Task BlankTextIsNotSpoken()
+        public async Task BlankTextIsNotSpokenOrShared()
         {
             var page = await Open<TextToSpeech>();
             await Tap(page, nameof(TextToSpeech.ConvertToSpeechCommand));
             Assert.Contains("[alert] Info! Blank text.", Screen);
             Assert.False(page.FindByName<Frame>("AudioFrame").IsVisible);
+            await Tap(page, nameof(TextToSpeech.ShareCommand));
+            Assert.DoesNotContain("[share]", Screen);
         }
     }
 }

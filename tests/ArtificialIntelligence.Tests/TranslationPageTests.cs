@@ -30,12 +30,14 @@ namespace ArtificialIntelligence.Tests
         }
 
         [Fact]
-        public async Task BlankTextIsNotTranslated()
+        public async Task BlankTextIsNotTranslatedOrShared()
         {
             var page = await Open<TranslationPage>();
             await Tap(page, nameof(TranslationPage.TranslateCommand));
             Assert.Contains("[alert] Info! Blank text. Nothing to translate.", Screen);
             Assert.False(page.FindByName<Frame>("TranslatedFrame").IsVisible);
+            await Tap(page, nameof(TranslationPage.ShareCommand), "O");
+            Assert.DoesNotContain("[share]", Screen);
         }
 
         [Fact]

@@ -301,6 +301,8 @@ namespace artificialintelligence.Views
         }
         private async Task ShareTheText()
         {
+            if (string.IsNullOrEmpty(TranslatedText))
+                return;
             ShareTextRequest SharedText = new ShareTextRequest
             {
                 Text = TranslatedText,

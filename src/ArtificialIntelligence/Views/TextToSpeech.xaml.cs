@@ -375,6 +375,8 @@ namespace artificialintelligence.Views
         }
         async Task ShareTheText()
         {
+            if (string.IsNullOrEmpty(OriginalText))
+                return;
             await Share.RequestAsync(new ShareTextRequest
             {
                 Text = OriginalText,

@@ -193,6 +193,8 @@ namespace artificialintelligence.Views
 
         private async Task ShareTheText(string _parameter)
         {
+            if (string.IsNullOrEmpty(_parameter == "O" ? OriginalText : TranslatedText))
+                return;
             if (_parameter == "O")
             {
                 await Xamarin.Essentials.Share.RequestAsync(new ShareTextRequest { Text = OriginalText, Title = "Original Text" });

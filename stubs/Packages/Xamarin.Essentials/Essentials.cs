@@ -54,6 +54,9 @@ namespace Xamarin.Essentials
     {
         public static Task RequestAsync(ShareTextRequest request)
         {
+            // As the phone's share sheet, a request with nothing to share is refused.
+            if (string.IsNullOrEmpty(request.Text))
+                throw new ArgumentException("The share request has no text.", nameof(request));
             Console.WriteLine($"[share] {request.Title}: {request.Text}");
             return Task.CompletedTask;
         }
