@@ -41,6 +41,13 @@ namespace ArtificialIntelligence.Tests
             Assert.Contains("[alert] Info! Unable to OCR now.", Screen);
             Assert.Same(page, CurrentPage);
             Assert.False(page.FindByName<ContentView>("ocrbusyview").IsVisible);
+
+            // A cancelled pick leaves the last photo shown but none to read: detecting does nothing.
+            Environment.SetEnvironmentVariable("TEXTAI_PHOTO", null);
+            await Tap(page, nameof(OCRPage.PhotoCommand));
+            await Tap(page, nameof(OCRPage.DetectTextCommand));
+            Assert.False(page.FindByName<ContentView>("ocrbusyview").IsVisible);
+            Assert.Same(page, CurrentPage);
         }
     }
 }

@@ -127,6 +127,8 @@ namespace artificialintelligence.Views
 
         async Task DetectText()
         {
+            if (App.ImageBytes == null)
+                return;
             ocrbusyview.IsVisible = true;
             await ocrbusyview.ScaleTo(1, 250, Easing.CubicInOut);
 
