@@ -42,12 +42,12 @@ namespace ArtificialIntelligence.Tests
         {
             var page = await Open<SpeechToText>();
             await Tap(page, nameof(SpeechToText.SelectLangCommand));
-            Choose(page, "French (France)");
+            Choose(page, "Chinese, Mandarin (Simplified, China)");
             Assert.False(page.FindByName<ContentView>("langpickerview").IsVisible);
 
             var again = await Open<SpeechToText>();
-            Assert.Equal("fr-FR", again.LangCode);
-            Assert.Equal("French (France)", again.Language);
+            Assert.Equal("cmn-Hans-CN", again.LangCode);
+            Assert.Equal("Chinese, Mandarin (Simplified, China)", again.Language);
         }
     }
 }

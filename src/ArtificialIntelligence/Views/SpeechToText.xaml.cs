@@ -460,9 +460,9 @@ namespace artificialintelligence.Views
                 new ModelLangCodes { Code = "ru-RU", Lang = "Russian (Russia)" },
                 new ModelLangCodes { Code = "th-TH", Lang = "Thai (Thailand)" },
                 new ModelLangCodes { Code = "tr-TR", Lang = "Turkish (Turkey)" },
-                new ModelLangCodes { Code = "zh (cmn-Hans-CN)", Lang = "Chinese, Mandarin (Simplified, China)" },
+                new ModelLangCodes { Code = "cmn-Hans-CN", Lang = "Chinese, Mandarin (Simplified, China)" },
                 new ModelLangCodes { Code = "yue-Hant-HK", Lang = "Chinese, Cantonese (Traditional, Hong Kong)" },
-                new ModelLangCodes { Code = "zh-TW (cmn-Hant-TW)", Lang = "Chinese, Mandarin (Traditional, Taiwan)" },
+                new ModelLangCodes { Code = "cmn-Hant-TW", Lang = "Chinese, Mandarin (Traditional, Taiwan)" },
 
                 new ModelLangCodes { Code = "bg-BG", Lang = "Bulgarian (Bulgaria)" },
                 new ModelLangCodes { Code = "ca-ES", Lang = "Catalan (Spain)" },
