@@ -427,6 +427,7 @@ namespace artificialintelligence.Views
                     byte[] soundarray = Convert.FromBase64String(soundtext);
                     System.IO.File.WriteAllBytes(FilePath, soundarray);
                     PlayerMaximum = AudioPlayer.Initialize(FilePath);
+                    IsPlaying = false;
                     await PlayOrPause();
                     AudioFrame.IsVisible = true;
                 }
