@@ -29,12 +29,23 @@ namespace ArtificialIntelligence.Tests
             Assert.False(page.IsRecording);
             Assert.True(string.IsNullOrEmpty(page.TranslatedText));
 
+            var clock = Stopwatch.StartNew();
             mic.SendPressed();
             await Until(() => page.IsRecording);
             Assert.Equal("Talk Now", page.MicText);
             mic.SendReleased();
             await Until(() => !string.IsNullOrEmpty(page.TranslatedText) && page.MicEnabled);
             Assert.Equal(page.TranslatedText, page.FindByName<CustomEditor>("TranslatedEditor").Text);
+
+            // A second recording, pressed 3 s after the first and held past fifteen seconds from the first press,
+            // is not stopped by the first press's timer.
+            await Until(() => clock.ElapsedMilliseconds > 3000);
+            mic.SendPressed();
+            await Until(() => page.IsRecording);
+            await Until(() => clock.ElapsedMilliseconds > 16000);
+            Assert.True(page.IsRecording);
+            mic.SendReleased();
+            await Until(() => !page.IsRecording && page.MicEnabled);
         }
 
         [Fact]

@@ -214,6 +214,7 @@ namespace artificialintelligence.Views
         private IAudioRecorder AudioRecorder;
 
         public bool IsRecording = false;
+        private int RecordingNumber = 0;
 
         #endregion
 
@@ -333,6 +334,7 @@ namespace artificialintelligence.Views
                 return;
             }
             IsRecording = true;
+            var recording = ++RecordingNumber;
             MicColor = "LightGray";
             threedotsimage.IsVisible = true;
             MicText = "Talk Now";
@@ -345,7 +347,8 @@ namespace artificialintelligence.Views
                 TranslatedText = e.Message;
             }
             await Task.Delay(15000);
-            await StopRecordVoice();
+            if (recording == RecordingNumber)
+                await StopRecordVoice();
         }
         private async Task StopRecordVoice()
         {
