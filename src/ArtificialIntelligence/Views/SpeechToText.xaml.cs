@@ -304,12 +304,11 @@ namespace artificialintelligence.Views
         {
             if (string.IsNullOrEmpty(TranslatedText))
                 return;
-            ShareTextRequest SharedText = new ShareTextRequest
+            await Share.RequestAsync(new ShareTextRequest
             {
                 Text = TranslatedText,
                 Title = "Translated Text"
-            };
-            await Share.RequestAsync(SharedText);
+            });
         }
 
         #endregion
@@ -362,10 +361,10 @@ namespace artificialintelligence.Views
                 busyimage.IsVisible = true;
                 try
                 {
-                    var getfilename = AudioRecorder.StopRecording();
-                    if (getfilename != null && !string.IsNullOrEmpty(getfilename))
+                    var recordedaudio = AudioRecorder.StopRecording();
+                    if (!string.IsNullOrEmpty(recordedaudio))
                     {
-                        var resulttext = await App.serverConnection.getDataFromServer(App.SpeechToTextUrl + "?lang=" + LangCode, getfilename);
+                        var resulttext = await App.serverConnection.getDataFromServer(App.SpeechToTextUrl + "?lang=" + LangCode, recordedaudio);
                         if (resulttext != "")
                         {
                             TranslatedText = resulttext.Trim();
