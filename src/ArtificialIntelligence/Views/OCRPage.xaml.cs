@@ -87,8 +87,7 @@ namespace artificialintelligence.Views
             ImageView.HeightRequest = App.gWindowWidth - 40;
             busyimage.Source = App.BusyImageSource;
 
-            var eventcall = DependencyService.Get<IFirebaseLogEvent>();
-            eventcall.LogEvent(App.gOCREvent,"","");
+            DependencyService.Get<IFirebaseLogEvent>().LogEvent(App.gOCREvent, "", "");
         }
 
         async Task Back()

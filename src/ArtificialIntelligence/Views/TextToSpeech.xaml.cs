@@ -464,7 +464,7 @@ namespace artificialintelligence.Views
                 {
 
                     PlayerPosition = AudioPlayer.GetPlayerPosition();
-                    return (IsPlaying == false) ? false : true;
+                    return IsPlaying;
                 });
             }
 
