@@ -241,7 +241,7 @@ namespace artificialintelligence.Views
             catch (FeatureNotSupportedException)
             {
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
             await this.ToggleFlyOut();
